@@ -1,0 +1,691 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using SimpleJSON;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Networking;
+
+/// <summary>
+/// Singleton that fetches the latest version data, compares it with the running build and drives
+/// the updater popup state.
+/// </summary>
+public class KolossusVersionManager : MonoBehaviour
+{
+	[Serializable]
+	public class StateEvent : UnityEvent<State>
+	{
+	}
+
+	public enum State
+	{
+		NoConnexion = 0,
+		Connecting = 1,
+		Updated = 2,
+		Obsolete = 3,
+		Error = 4,
+		Unsupported = 5
+	}
+
+	public static KolossusVersionManager instance;
+
+	public State _state = State.Connecting;
+
+	public StateEvent updateStateCallback = new StateEvent();
+
+	public Version currentVersion = new Version(0);
+
+	public Version onlineVersion = new Version(0);
+
+	public Version earliestSupportedVersion = new Version(0);
+
+	public List<Version> unsupportedVersions = new List<Version>();
+
+	public bool isConnected = true;
+
+	public bool verDis;
+
+	public static bool launcherDisabled;
+
+	public bool checkDone;
+
+	public bool dataDownloaded;
+
+	public bool checking;
+
+	/// <summary>
+	/// Mode flag: -1 not yet checked, 0 main server in use, 1 go straight to the fallback source,
+	/// -2 the mode check itself failed.
+	/// </summary>
+	public static sbyte basicMode = -1;
+
+	public UnityEvent updateDownloadDataCallback;
+
+	public string errorCode;
+
+	public string updateURL;
+
+	public int downloadSize;
+
+	public State state
+	{
+		get
+		{
+			return _state;
+		}
+		set
+		{
+			_state = value;
+			updateStateCallback.Invoke(value);
+		}
+	}
+
+	private string versionControl
+	{
+		get
+		{
+			string text = "LINUX";
+			return "https://api.updates.example/public/kolossus?platform=" + text + "&game=Kolossus";
+		}
+	}
+
+	private string modeControl
+	{
+		get
+		{
+			return Online.GoogleDrive.GetDownloadLink(Decrypt.Destlit("?~Sd.}]CAc7C\u0019Qmajcn[i~\\(kxMZM\u0014qLr"));
+		}
+	}
+
+	public SelfUpdaterUI UI
+	{
+		get
+		{
+			return PopupsManager.SelfUpdater;
+		}
+	}
+
+	/// <summary>
+	/// Writing this pushes the value into the updater UI; the callback only fires when canClose is
+	/// false, which the shown getter never returns.
+	/// </summary>
+	public float downloadPercentage
+	{
+		get
+		{
+			return UI.downloadPercentage;
+		}
+		set
+		{
+			UI.downloadPercentage = value;
+			if (!canClose)
+			{
+				updateDownloadDataCallback.Invoke();
+			}
+		}
+	}
+
+	public bool canClose
+	{
+		get
+		{
+			return true;
+		}
+	}
+
+	/// <summary>
+	/// Bytes to megabytes rounded to one decimal, e.g. 5,347,737 bytes gives 51.0 after rounding,
+	/// then 5.1.
+	/// </summary>
+	public float totalMBytes
+	{
+		get
+		{
+			return Mathf.Round((float)downloadSize * 10f / 1024f / 1024f) / 10f;
+		}
+	}
+
+	/// <summary>
+	/// Checks the mode source first; a non-zero first character switches to fallback mode and only
+	/// requests a window refresh, so the version check runs on a later call.
+	/// </summary>
+	private IEnumerator getOnlineVersionData()
+	{
+		if (basicMode == 1)
+		{
+			StartCoroutine(fallbackGetOnlineVersionData());
+			yield break;
+		}
+		downloadPercentage = 0f;
+		UnityWebRequest modeycontrolReq = new UnityWebRequest(modeControl);
+		modeycontrolReq.downloadHandler = new DownloadHandlerBuffer();
+		modeycontrolReq.SendWebRequest();
+		while (!modeycontrolReq.isDone)
+		{
+			yield return null;
+		}
+		// Response code 0 means no response at all, so this is treated as offline rather than as a
+		// server error.
+		if (modeycontrolReq.responseCode == 0)
+		{
+			isConnected = false;
+			dataDownloaded = false;
+			Debug.LogError("Error on checking mode: HTTP 0/Assuming no connexion");
+			state = State.NoConnexion;
+			checking = false;
+			basicMode = -2;
+			yield break;
+		}
+		if (modeycontrolReq.isHttpError)
+		{
+			isConnected = false;
+			dataDownloaded = false;
+			errorCode = "HTTP " + modeycontrolReq.responseCode + "/" + (HttpStatusCode)modeycontrolReq.responseCode;
+			Debug.LogWarning("Error on checking mode: " + errorCode);
+			state = State.Error;
+			checking = false;
+			basicMode = -2;
+			yield break;
+		}
+		if (modeycontrolReq.isNetworkError)
+		{
+			isConnected = false;
+			dataDownloaded = false;
+			errorCode = modeycontrolReq.error;
+			Debug.LogWarning("Error on checking mode: " + errorCode);
+			state = State.Error;
+			checking = false;
+			basicMode = -2;
+			yield break;
+		}
+		string text = modeycontrolReq.downloadHandler.text.Trim();
+		// An empty or "0" body keeps the main server; anything else selects fallback mode.
+		if (text.Length >= 1 && text[0] != '0')
+		{
+			basicMode = 1;
+			WindowManager.CallRefresh();
+			yield break;
+		}
+		basicMode = 0;
+		checking = true;
+		UnityWebRequest req = new UnityWebRequest(versionControl);
+		req.downloadHandler = new DownloadHandlerBuffer();
+		req.SendWebRequest();
+		while (!req.isDone)
+		{
+			downloadPercentage = req.downloadProgress * 100f;
+			yield return null;
+		}
+		downloadPercentage = 100f;
+		string gameName = "Kolossus";
+		if (req.responseCode == 0)
+		{
+			isConnected = false;
+			dataDownloaded = false;
+			Debug.LogError("Error on downloading data from main server (Kolossus) HTTP 0/Assuming no connexion");
+			state = State.NoConnexion;
+			checking = false;
+		}
+		else if (req.isHttpError)
+		{
+			errorCode = "HTTP " + req.responseCode + "/" + (HttpStatusCode)req.responseCode;
+			Debug.LogWarning("Error on downloading data from main server (" + gameName + ") " + errorCode + "\nUsing fallback server");
+			StartCoroutine(fallbackGetOnlineVersionData());
+		}
+		else if (req.isNetworkError)
+		{
+			errorCode = req.error;
+			Debug.LogWarning("Error on downloading data (" + gameName + ") " + errorCode + "\nUsing fallback server");
+			StartCoroutine(fallbackGetOnlineVersionData());
+		}
+		else
+		{
+			string text2 = "LINUX";
+			JSONNode jSONNode = JSON.Parse(req.downloadHandler.text);
+			bool flag = false;
+			JSONNode jSONNode2 = null;
+			JSONNode jSONNode3 = null;
+			// Start from a very high sentinel so a missing platform entry can never look older
+			// than the running build.
+			onlineVersion = new Version(9999, 9999, 9999, 9999);
+			earliestSupportedVersion = new Version(9999, 9999, 9999, 9999);
+			// An empty array counts as invalid data, which only changes the log message before the
+			// fallback is used.
+			if (jSONNode.AsArray.Count == 0)
+			{
+				flag = true;
+			}
+			foreach (KeyValuePair<string, JSONNode> item in jSONNode.AsArray)
+			{
+				JSONNode value = item.Value;
+				// Malformed entries mark the data invalid but are skipped, so a later valid entry
+				// can still be used.
+				if (!value.HasKey("game") || !value.HasKey("access") || !value.HasKey("Versions"))
+				{
+					flag = true;
+					continue;
+				}
+				if (value["Versions"].AsArray.Count == 0)
+				{
+					flag = true;
+					continue;
+				}
+				// Entries for other games or non-public access are skipped without marking the
+				// data invalid.
+				if (value["game"].Value != gameName || value["access"].Value != "PUBLIC")
+				{
+					continue;
+				}
+				jSONNode2 = value;
+				{
+					foreach (KeyValuePair<string, JSONNode> item2 in value["Versions"].AsArray)
+					{
+						JSONNode value2 = item2.Value;
+						if (!value2.HasKey("platform") || !value2.HasKey("curVerNum") || !value2.HasKey("earSupVerNum") || !value2.HasKey("unsupVer") || !value2.HasKey("URL"))
+						{
+							flag = true;
+							continue;
+						}
+						if (value2["platform"].Value != text2)
+						{
+							continue;
+						}
+						jSONNode3 = value2;
+						onlineVersion = Version.CreateFromFullNumber(value2["curVerNum"].Value.Trim());
+						earliestSupportedVersion = Version.CreateFromFullNumber(value2["earSupVerNum"].Value.Trim());
+						unsupportedVersions.Clear();
+						// Semicolon-separated list; a leading "!" marks a version whose update
+						// link must be withheld when it matches the running build.
+						string[] array = value2["unsupVer"].Value.Trim().Split(';');
+						foreach (string text3 in array)
+						{
+							if (!string.IsNullOrWhiteSpace(text3))
+							{
+								Version version = Version.CreateFromFullNumber(text3.StartsWith("!") ? text3.Substring(1) : text3);
+								if (!unsupportedVersions.Contains(version))
+								{
+									unsupportedVersions.Add(version);
+								}
+								// verDis is never reset here, so once set it stays set for later
+								// checks.
+								if (version == currentVersion && text3.StartsWith("!"))
+								{
+									verDis = true;
+								}
+							}
+						}
+						if (verDis)
+						{
+							updateURL = "";
+						}
+						else
+						{
+							updateURL = value2["URL"].Value.Trim();
+						}
+					}
+					continue;
+				}
+			}
+			// Either the game or its platform entry was not found, so the fallback sheet is tried
+			// instead of reporting an error.
+			if (jSONNode2 == null || jSONNode3 == null)
+			{
+				if (flag)
+				{
+					Debug.LogWarning("The Kolossus data downloaded from the main server is invalid. Using backup server");
+				}
+				else
+				{
+					Debug.LogWarning("Kolossus build not found on the data downloaded from main server. Using backup server");
+				}
+				StartCoroutine(fallbackGetOnlineVersionData());
+			}
+			else
+			{
+				// "cl.fr" is treated like an empty URL: no size request is made and the size stays
+				// 0.
+				if (!string.IsNullOrEmpty(updateURL) && !(updateURL == "cl.fr"))
+				{
+					UnityWebRequest req2 = new UnityWebRequest(updateURL);
+					req2.method = "HEAD";
+					req2.SendWebRequest();
+					// A HEAD request reads only the headers, giving the download size without
+					// fetching the file.
+					yield return new WaitUntil(() => req2.isDone);
+					if (req2.isHttpError)
+					{
+						Debug.LogError(gameName + " size request error: HTTP " + req2.responseCode + "/" + (HttpStatusCode)req2.responseCode + " (on url: " + updateURL + ")");
+						updateURL = "";
+						downloadSize = 0;
+					}
+					else if (req2.isNetworkError)
+					{
+						Debug.LogError(gameName + " size request error: " + req2.error + " (on url: " + updateURL + ")");
+						updateURL = "";
+						downloadSize = 0;
+					}
+					else
+					{
+						// If Content-Length is missing or not a number, TryParse leaves
+						// downloadSize at 0.
+						int.TryParse(req2.GetResponseHeader("Content-Length"), out downloadSize);
+					}
+				}
+				else
+				{
+					downloadSize = 0;
+				}
+				isConnected = true;
+				dataDownloaded = true;
+				checkDone = true;
+				checking = false;
+				SetStateWithOnlineData(true);
+				Debug.Log("### Kolossus data from main server");
+			}
+		}
+	}
+
+	/// <summary>
+	/// Reads the same fields from a spreadsheet export; column names carry the ".lin" platform
+	/// suffix.
+	/// </summary>
+	private IEnumerator fallbackGetOnlineVersionData()
+	{
+		downloadPercentage = 0f;
+		checking = true;
+		UnityWebRequest req = new UnityWebRequest(Online.GoogleDrive.GetSheetDownloadLink(Decrypt.Dealstca("2AOtI906Toe393N-9Oy4UUtNhxJO4L328p0y9yQm7mqd", -11).Trim(), "0"));
+		req.downloadHandler = new DownloadHandlerBuffer();
+		req.SendWebRequest();
+		while (!req.isDone)
+		{
+			downloadPercentage = req.downloadProgress * 100f;
+			yield return null;
+		}
+		if (req.responseCode == 0)
+		{
+			isConnected = false;
+			dataDownloaded = false;
+			Debug.LogError("Error on downloading data (Kolossus) HTTP 0/Assuming no connexion");
+			state = State.NoConnexion;
+			checking = false;
+		}
+		else if (req.isHttpError)
+		{
+			isConnected = false;
+			dataDownloaded = false;
+			errorCode = "HTTP " + req.responseCode + "/" + (HttpStatusCode)req.responseCode;
+			Debug.LogError("Error on downloading data (Kolossus) " + errorCode);
+			state = State.Error;
+			checking = false;
+		}
+		else if (req.isNetworkError)
+		{
+			isConnected = false;
+			dataDownloaded = false;
+			errorCode = req.error;
+			Debug.LogError("Error on downloading data (Kolossus) " + errorCode);
+			state = State.Error;
+			checking = false;
+		}
+		else
+		{
+			string text = ".lin";
+			downloadPercentage = 100f;
+			CSVReader cSVReader = CSVReader.New(req.downloadHandler.text);
+			string name = "Kolossus";
+			if (!cSVReader.GetColumns().Contains(name))
+			{
+				errorCode = "Can't find correct data";
+				state = State.Error;
+				checking = false;
+				downloadPercentage = 0f;
+				yield break;
+			}
+			// Commas are turned into dots here only for the current version; the earliest
+			// supported version only has trailing commas trimmed.
+			onlineVersion = Version.CreateFromFullNumber(cSVReader.SafeParse("curVerNum" + text, name, "9999.9999.9999.9999").Trim().Trim(',')
+				.Replace(",", "."));
+			earliestSupportedVersion = Version.CreateFromFullNumber(cSVReader.SafeParse("earSupVerNum" + text, name, "9999.9999.9999.9999").Trim().Trim(','));
+			unsupportedVersions.Clear();
+			// If the cell is missing, the default is the running version, which would then count
+			// as unsupported.
+			string[] array = cSVReader.SafeParse("unsupVer" + text, name, currentVersion.fullNumber).Trim().Split(';');
+			foreach (string text2 in array)
+			{
+				if (!string.IsNullOrEmpty(text2))
+				{
+					Version version = Version.CreateFromFullNumber(text2.StartsWith("!") ? text2.Substring(1) : text2);
+					if (!unsupportedVersions.Contains(version))
+					{
+						unsupportedVersions.Add(version);
+					}
+					if (version == currentVersion && text2.StartsWith("!"))
+					{
+						verDis = true;
+					}
+				}
+			}
+			updateURL = cSVReader.SafeParse("URL" + text, name, "").Trim().Trim(',');
+			if (verDis)
+			{
+				updateURL = "";
+			}
+			if (!string.IsNullOrEmpty(updateURL) && !(updateURL == "cl.fr"))
+			{
+				UnityWebRequest req2 = new UnityWebRequest(updateURL);
+				req2.method = "HEAD";
+				req2.SendWebRequest();
+				yield return new WaitUntil(() => req2.isDone);
+				if (req2.isHttpError)
+				{
+					Debug.LogError(name + " size request error: HTTP " + req2.responseCode + "/" + (HttpStatusCode)req2.responseCode + " (on url: " + updateURL + ")");
+					updateURL = "";
+					downloadSize = 0;
+				}
+				else if (req2.isNetworkError)
+				{
+					Debug.LogError(name + " size request error: " + req2.error + " (on url: " + updateURL + ")");
+					updateURL = "";
+					downloadSize = 0;
+				}
+				else
+				{
+					int.TryParse(req2.GetResponseHeader("Content-Length"), out downloadSize);
+				}
+			}
+			else
+			{
+				downloadSize = 0;
+			}
+			isConnected = true;
+			dataDownloaded = true;
+			checkDone = true;
+			SetStateWithOnlineData(true);
+			name = null;
+		}
+		// Runs on every exit path except the missing-column one, which already cleared checking.
+		checking = false;
+		Debug.Log("### Kolossus data from fallback server");
+	}
+
+	private void DownloadUpdate()
+	{
+		// With no URL, a fresh check is started and the state is recomputed instead of opening a
+		// browser.
+		if (updateURL.Trim() == "")
+		{
+			Debug.Log("Trying to download an update for the Kolossus Launcher: updateURL is empty");
+			Initialize();
+			SetStateWithOnlineData();
+			return;
+		}
+		Debug.Log("Opening URL for manual download (platform doesn't support automatic downloads): " + updateURL);
+		Application.OpenURL(updateURL);
+	}
+
+	private void Awake()
+	{
+		instance = this;
+		// Application.version must follow the format Version.CreateFromFullNumber accepts.
+		currentVersion = Version.CreateFromFullNumber(Application.version);
+	}
+
+	private void Start()
+	{
+		if (!checkDone)
+		{
+			Initialize();
+		}
+		// Removes an installer recorded earlier; the key is kept if deletion throws, so it is
+		// retried on the next start.
+		if (PlayerPrefs.HasKey("SetupDelete"))
+		{
+			try
+			{
+				File.Delete(PlayerPrefs.GetString("SetupDelete"));
+				PlayerPrefs.DeleteKey("SetupDelete");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log("Couldn't delete an installer previously created: " + PlayerPrefs.GetString("SetupDelete") + "\n" + ex.Message);
+			}
+		}
+	}
+
+	public void Initialize()
+	{
+		// Stops any running check so two coroutines never write the same fields.
+		StopAllCoroutines();
+		checkDone = (dataDownloaded = false);
+		isConnected = true;
+		state = State.Connecting;
+		StartCoroutine(getOnlineVersionData());
+	}
+
+	/// <summary>
+	/// Ignored while a check is running, to avoid restarting it midway.
+	/// </summary>
+	public void Refresh()
+	{
+		if (!checking)
+		{
+			Initialize();
+		}
+	}
+
+	private void Update()
+	{
+		// Keeps the progress bar at 0 or 100 to match states that show no active download.
+		if (downloadPercentage != 0f && (state == State.NoConnexion || state == State.Connecting || state == State.Obsolete || state == State.Unsupported))
+		{
+			downloadPercentage = 0f;
+		}
+		else if (downloadPercentage != 100f && state == State.Updated)
+		{
+			downloadPercentage = 100f;
+		}
+		// Polls for connectivity changes; only these two states re-evaluate themselves.
+		switch (state)
+		{
+		case State.NoConnexion:
+			if (isConnected)
+			{
+				if (dataDownloaded)
+				{
+					SetStateWithOnlineData();
+				}
+				else
+				{
+					state = State.Connecting;
+				}
+			}
+			break;
+		case State.Connecting:
+			if (!isConnected)
+			{
+				state = State.NoConnexion;
+			}
+			else if (dataDownloaded)
+			{
+				SetStateWithOnlineData();
+			}
+			break;
+		}
+	}
+
+	public void SetStateWithOnlineData(bool showPopup = false)
+	{
+		if (unsupportedVersions.Contains(currentVersion))
+		{
+			launcherDisabled = true;
+			UpdaterManager[] array = UnityEngine.Object.FindObjectsOfType<UpdaterManager>();
+			foreach (UpdaterManager updaterManager in array)
+			{
+				updaterManager.Initialize();
+			}
+			state = State.Unsupported;
+			return;
+		}
+		else if (!(onlineVersion > currentVersion) || !(onlineVersion != new Version(0)))
+		{
+			launcherDisabled = false;
+			state = State.Updated;
+			return;
+		}
+		else if (earliestSupportedVersion <= currentVersion)
+		{
+			launcherDisabled = false;
+			state = State.Obsolete;
+		}
+		else
+		{
+			launcherDisabled = true;
+			UpdaterManager[] array = UnityEngine.Object.FindObjectsOfType<UpdaterManager>();
+			foreach (UpdaterManager updaterManager2 in array)
+			{
+				updaterManager2.Initialize();
+			}
+			state = State.Unsupported;
+		}
+		// Reached only for Obsolete or Unsupported-by-age; the unsupported-list and up-to-date
+		// branches return without showing the popup.
+		if (showPopup)
+		{
+			UI.Show();
+		}
+	}
+
+	/// <summary>
+	/// Closes the language picker first so the dialog is not left behind it.
+	/// </summary>
+	public void SafePopup(string msg)
+	{
+		if (PopupsManager.Languages.gameObject.activeSelf)
+		{
+			PopupsManager.Languages.Cancel();
+		}
+		PopupsManager.Dialog.Show(DialogPopup.Type.Info, msg);
+	}
+
+	public static void UpdateKolossus()
+	{
+		Application.OpenURL("http://" + ((Localization.language == "fr") ? "www" : "en") + ".fansite.example/downloads/download.cl");
+	}
+
+	public void UpdateTranslations()
+	{
+		SetStateWithOnlineData();
+	}
+
+	public void UpdateInternet()
+	{
+		WindowManager.CallRefresh();
+	}
+
+	public void StartDownload()
+	{
+		DownloadUpdate();
+	}
+}
