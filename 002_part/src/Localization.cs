@@ -3,11 +3,11 @@ using UnityEngine;
 
 public class Localization : MonoBehaviour
 {
-	public static List<string> languages;
+	public static List<string> languages = new List<string> { "en", "fr", "es", "it", "pl", "pt" };
 
-	public static List<SystemLanguage> systemLanguages;
+	public static List<SystemLanguage> systemLanguages = new List<SystemLanguage> { SystemLanguage.English, SystemLanguage.French, SystemLanguage.Spanish, SystemLanguage.Italian, SystemLanguage.Polish, SystemLanguage.Portuguese };
 
-	private static string _language;
+	private static string _language = "";
 
 	public static string language
 	{

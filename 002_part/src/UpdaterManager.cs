@@ -770,7 +770,7 @@ public class UpdaterManager : MonoBehaviour
         }
         else if (KolossusVersionManager.basicMode == -2)
         {
-            if(KolossusVersionManager.instance.state == State.NoConnexion)
+            if(KolossusVersionManager.instance.state == KolossusVersionManager.State.NoConnexion)
             {
                 isConnected = false;
                 dataDownloaded = false;

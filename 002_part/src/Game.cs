@@ -1,0 +1,6 @@
+public enum Game
+{
+	Nothing,
+	IFSCL,
+	LyokoConquerors
+}
