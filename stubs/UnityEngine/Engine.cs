@@ -31,7 +31,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in Behaviours().Where(b => b.started).ToArray())
 			{
-				if (mb != null && mb.enabled && mb.gameObject.activeInHierarchy)
+				if (mb != null && mb.gameObject.activeInHierarchy)
 				{
 					Call(mb, "Update");
 				}

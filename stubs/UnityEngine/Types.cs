@@ -61,12 +61,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot };
+			return new Sprite { texture = texture };
 		}
 	}
 
@@ -107,18 +105,14 @@ namespace UnityEngine
 		}
 
 		public static Color white { get { return new Color(1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 	}
 
 	public enum TextureFormat
 	{
-		RGBA32,
-		ARGB32,
-		RGB24
+		RGBA32
 	}
 
 	public enum SystemLanguage
@@ -147,10 +141,5 @@ namespace UnityEngine
 		{
 			type = requiredComponent;
 		}
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
 	}
 }
