@@ -32,7 +32,7 @@ public static class LauncherScene
 		game.trailerButton = Add<TrailerButton>("trailer", g);
 		game.trailerButton.manager = game;
 		AddButton(game.trailerButton.gameObject, game.trailerButton.Open);
-		game.refreshButton = AddButton(Make("refresh", g), game.Refresh);
+		game.refreshButton = AddButton(Make("refresh", g), game.UpdateInternet);
 		game.playButton = AddButton(Make("play", g), game.Play);
 		OptionsCarrousel options = Add<OptionsCarrousel>("Options", g);
 		Transform o = options.transform;

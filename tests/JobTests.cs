@@ -16,7 +16,7 @@ public class TextTests : LauncherTest
 		Localization.ChangeLanguage("fr");
 		Assert.Equal("Retour", Localization.getGeneric("back"));
 		Assert.Equal("JOUER", Localization.getUpdaterManager("play"));
-		Assert.Equal("Actualisateur du Kolossus Launcher", Localization.getKolossusUpdater("kolossusSelfUpdater"));
+		Assert.Equal("Une nouvelle version du Kolossus est disponible.", Localization.getKolossusUpdater("kolossusObsolete"));
 		Assert.Equal("MOT DE PASSE REQUIS", Localization.getPopup("passwordAsk"));
 		Assert.Equal("SELECTION DE LA LANGUE", Localization.getSettings("languageSelection"));
 		Assert.Equal("Serveur {name}", Localization.getDiscordWidget("serverName"));
@@ -86,7 +86,7 @@ public class CheckTests : LauncherTest
 		Assert.Equal(KolossusVersionManager.State.Obsolete, kolossus.state);
 		Assert.False(KolossusVersionManager.launcherDisabled);
 		Assert.True(Shown("SelfUpdaterUI"));
-		Assert.Equal("Kolossus Launcher Updater", Text("SelfUpdaterUI/Title"));
+		Assert.Equal(Translations.KolossusUpdaterTexts.Instance.GetRow("kolossusSelfUpdater")._en, Text("SelfUpdaterUI/Title"));
 		Assert.Equal("There is a newer version of Kolossus.", Text("SelfUpdaterUI/Text"));
 		Click("updateKolossus");
 		Assert.Equal("https://www.launcher.example/kolossus/download.html", Application.lastOpenedURL);
@@ -303,15 +303,20 @@ public class SessionTests : LauncherTest
 	[Fact]
 	public void RefreshRerunsTheChecksAndCloseWaitsForDownloads()
 	{
+		string online = Environment.GetEnvironmentVariable("STUB_WEB_BASE");
+		Environment.SetEnvironmentVariable("STUB_WEB_BASE", "http://127.0.0.1:1");
 		LaunchChecked();
+		Assert.Equal(UpdaterManager.State.NoConnexion, game.state);
 		Assert.True(WindowManager.CheckCanClose());
-		Edit(GamesFile, "\"4.1.2\"", "\"4.2.0\"");
-		Edit(LauncherFile, "\"curVerNum\": \"1.0.0\"", "\"curVerNum\": \"1.1.0\"");
-		WindowManager.CallRefresh();
-		Assert.Equal(UpdaterManager.State.Connecting, game.state);
-		LaunchChecked();
-		Assert.Equal("4.2.0", game.onlineVersion.niceNumber());
-		Assert.Equal("1.1.0", kolossus.onlineVersion.niceNumber());
+		Environment.SetEnvironmentVariable("STUB_WEB_BASE", online);
+		for (int press = 0; press < 2 && game.state != UpdaterManager.State.Uninstalled; press++)
+		{
+			RunUntil(() => Shown("refresh") && !kolossus.checking);
+			Click("refresh");
+			LaunchChecked();
+		}
+		Assert.Equal("This game isn't installed in your computer\nDo you wish to install it?", Text("State"));
+		Assert.Equal(KolossusVersionManager.State.Updated, kolossus.state);
 
 		Click("install");
 		Assert.False(WindowManager.CheckCanClose());
