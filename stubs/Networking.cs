@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		private static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { ConnectTimeout = TimeSpan.FromSeconds(3) }) { Timeout = Timeout.InfiniteTimeSpan };
 
@@ -99,6 +99,12 @@ namespace UnityEngine.Networking
 			}
 			cancel.Cancel();
 			running.Wait();
+		}
+
+		public void Dispose()
+		{
+			Abort();
+			cancel.Dispose();
 		}
 
 		private async System.Threading.Tasks.Task Run()

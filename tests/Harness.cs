@@ -59,6 +59,7 @@ public abstract class LauncherTest : IDisposable
 		Application.lastOpenedURL = null;
 		KolossusVersionManager.basicMode = -1;
 		KolossusVersionManager.launcherDisabled = false;
+		typeof(UpdaterManager).GetField("_gameDrive", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		typeof(Localization).GetField("_language", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
 		DiscordClient.details = DiscordClient.state = null;
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -73,6 +74,17 @@ public class TextTests : LauncherTest
 		Assert.Equal("fr", Localization.language);
 		Assert.Equal("fr", PlayerPrefs.GetString("Language"));
 		Assert.False(Shown("LanguagesPopup"));
+
+		Environment.SetEnvironmentVariable("STUB_WEB_BASE", "http://127.0.0.1:1");
+		Restart();
+		LaunchChecked();
+		Click("Language");
+		Click("it");
+		Keyboard.current.Press(Keyboard.current.f3Key);
+		Frames(1);
+		LaunchChecked();
+		Assert.Equal(KolossusVersionManager.State.NoConnexion, kolossus.state);
+		Assert.Equal(UpdaterManager.State.NoConnexion, game.state);
 	}
 }
 
@@ -203,6 +215,22 @@ public class InstallTests : LauncherTest
 		RunUntil(() => game.state == UpdaterManager.State.Error);
 		Assert.False(Shown("DialogPopup"));
 		Assert.Equal("An error has occurred during the download\nNot enough space", Text("State"));
+
+		Install("IFSCL", "4.1.0");
+		Edit(GamesFile, "Big.zip", "IFSCL_4.1.2.zip");
+		Restart();
+		LaunchChecked();
+		Click("update");
+		RunUntil(() => Shown("PasswordPopup"));
+		typeof(UpdaterManager).GetField("_gameDrive", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new DriveInfo("/proc"));
+		Find("password").GetComponent<TMP_InputField>().text = "kadic";
+		Click("passwordCheck");
+		RunUntil(() => Shown("DialogPopup"));
+		Assert.StartsWith("There isn't enough space as to install the game.", Text("DialogPopup/Text"));
+		Click("cancel");
+		RunUntil(() => game.state == UpdaterManager.State.Error);
+		Assert.Equal("4\n1\n0", File.ReadAllText(GameDir() + "/IFSCL" + SaLoc + "jjntJ o{a"));
+		Assert.False(Directory.Exists(GameDir() + "_old"));
 	}
 
 	[Fact]
@@ -309,12 +337,9 @@ public class SessionTests : LauncherTest
 		Assert.Equal(UpdaterManager.State.NoConnexion, game.state);
 		Assert.True(WindowManager.CheckCanClose());
 		Environment.SetEnvironmentVariable("STUB_WEB_BASE", online);
-		for (int press = 0; press < 2 && game.state != UpdaterManager.State.Uninstalled; press++)
-		{
-			RunUntil(() => Shown("refresh") && !kolossus.checking);
-			Click("refresh");
-			LaunchChecked();
-		}
+		RunUntil(() => Shown("refresh") && !kolossus.checking);
+		Click("refresh");
+		LaunchChecked();
 		Assert.Equal("This game isn't installed in your computer\nDo you wish to install it?", Text("State"));
 		Assert.Equal(KolossusVersionManager.State.Updated, kolossus.state);
 

@@ -145,7 +145,7 @@ public class RulesTests : LauncherTest
 		WriteZip(Files + "patch.zip", null,
 			("IFSCL" + SaLoc + "jjntJ o{a", "4\n2\n0"),
 			("new.dat", "new"),
-			("FilesToRemoveOnPatch.txt", "gone.dat\n\nsub/gone.dat\n" + outside + "\n"));
+			("FilesToRemoveOnPatch.txt", "gone.dat\n\nsub/gone.dat\nmissing/gone.dat\n" + outside + "\n"));
 		WriteGame("4.0.0", "https://" + Files + "patch.zip");
 		LaunchChecked();
 		Assert.True(game.patchMode);

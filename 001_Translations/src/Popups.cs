@@ -307,7 +307,7 @@ namespace Translations{
 				"\nNecesitas {needed} MB para actualizarlo, pero tu disco sólo tiene {free} MB libres.",
 
 				"Non c'è abbastanza spazio per aggiornare il Kolossus Launcher." +
-				"\nHai bisogno di {needed} MB per installare il gioco," +
+				"\nHai bisogno di {needed} MB per aggiornarlo," +
 				" ma il tuo disco ha solamente {free} MB residui.",
 
 				"Nie masz wystarczającej ilości miejsca, aby zaktualizować Kolossus Launcher'a." +
@@ -517,7 +517,7 @@ namespace Translations{
 			AddRow("about_content",
 				"A Launcher created for Evdevo's Code Lyoko FanGames." +
 				"\n\nCreated by MelbeLio.\nDesign by Beltator.",
-				"Un launcher créé pour les fangames Code Lyoko d'Beltator." +
+				"Un launcher créé pour les fangames Code Lyoko d'Evdevo." +
 				"\n\nCréé par MelbeLio.\nDesign par Beltator.",
 				"Un Launcher creado para los Juegos Fan de Código Lyoko de Evdevo." +
 				"\n\nCreado por Dragón Galtenor.\nDiseño por Beltator.",

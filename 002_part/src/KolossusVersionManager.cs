@@ -159,7 +159,7 @@ public class KolossusVersionManager : MonoBehaviour
 			yield break;
 		}
 		downloadPercentage = 0f;
-		UnityWebRequest modeycontrolReq = new UnityWebRequest(modeControl);
+		using UnityWebRequest modeycontrolReq = new UnityWebRequest(modeControl);
 		modeycontrolReq.downloadHandler = new DownloadHandlerBuffer();
 		modeycontrolReq.SendWebRequest();
 		while (!modeycontrolReq.isDone)
@@ -210,7 +210,7 @@ public class KolossusVersionManager : MonoBehaviour
 		}
 		basicMode = 0;
 		checking = true;
-		UnityWebRequest req = new UnityWebRequest(versionControl);
+		using UnityWebRequest req = new UnityWebRequest(versionControl);
 		req.downloadHandler = new DownloadHandlerBuffer();
 		req.SendWebRequest();
 		while (!req.isDone)
@@ -296,6 +296,7 @@ public class KolossusVersionManager : MonoBehaviour
 						onlineVersion = Version.CreateFromFullNumber(value2["curVerNum"].Value.Trim());
 						earliestSupportedVersion = Version.CreateFromFullNumber(value2["earSupVerNum"].Value.Trim());
 						unsupportedVersions.Clear();
+						verDis = false;
 						// Semicolon-separated list; a leading "!" marks a version whose update
 						// link must be withheld when it matches the running build.
 						string[] array = value2["unsupVer"].Value.Trim().Split(';');
@@ -308,8 +309,6 @@ public class KolossusVersionManager : MonoBehaviour
 								{
 									unsupportedVersions.Add(version);
 								}
-								// verDis is never reset here, so once set it stays set for later
-								// checks.
 								if (version == currentVersion && text3.StartsWith("!"))
 								{
 									verDis = true;
@@ -348,7 +347,7 @@ public class KolossusVersionManager : MonoBehaviour
 				// 0.
 				if (!string.IsNullOrEmpty(updateURL) && !(updateURL == "cl.fr"))
 				{
-					UnityWebRequest req2 = new UnityWebRequest(updateURL);
+					using UnityWebRequest req2 = new UnityWebRequest(updateURL);
 					req2.method = "HEAD";
 					req2.SendWebRequest();
 					// A HEAD request reads only the headers, giving the download size without
@@ -395,7 +394,7 @@ public class KolossusVersionManager : MonoBehaviour
 	{
 		downloadPercentage = 0f;
 		checking = true;
-		UnityWebRequest req = new UnityWebRequest(Online.GoogleDrive.GetSheetDownloadLink(Decrypt.Dealstca("2AOtI906Toe393N-9Oy4UUtNhxJO4L328p0y9yQm7mqd", -11).Trim(), "0"));
+		using UnityWebRequest req = new UnityWebRequest(Online.GoogleDrive.GetSheetDownloadLink(Decrypt.Dealstca("2AOtI906Toe393N-9Oy4UUtNhxJO4L328p0y9yQm7mqd", -11).Trim(), "0"));
 		req.downloadHandler = new DownloadHandlerBuffer();
 		req.SendWebRequest();
 		while (!req.isDone)
@@ -443,12 +442,12 @@ public class KolossusVersionManager : MonoBehaviour
 				downloadPercentage = 0f;
 				yield break;
 			}
-			// Commas are turned into dots here only for the current version; the earliest
-			// supported version only has trailing commas trimmed.
 			onlineVersion = Version.CreateFromFullNumber(cSVReader.SafeParse("curVerNum" + text, name, "9999.9999.9999.9999").Trim().Trim(',')
 				.Replace(",", "."));
-			earliestSupportedVersion = Version.CreateFromFullNumber(cSVReader.SafeParse("earSupVerNum" + text, name, "9999.9999.9999.9999").Trim().Trim(','));
+			earliestSupportedVersion = Version.CreateFromFullNumber(cSVReader.SafeParse("earSupVerNum" + text, name, "9999.9999.9999.9999").Trim().Trim(',')
+				.Replace(",", "."));
 			unsupportedVersions.Clear();
+			verDis = false;
 			// If the cell is missing, the default is the running version, which would then count
 			// as unsupported.
 			string[] array = cSVReader.SafeParse("unsupVer" + text, name, currentVersion.fullNumber).Trim().Split(';');
@@ -474,7 +473,7 @@ public class KolossusVersionManager : MonoBehaviour
 			}
 			if (!string.IsNullOrEmpty(updateURL) && !(updateURL == "cl.fr"))
 			{
-				UnityWebRequest req2 = new UnityWebRequest(updateURL);
+				using UnityWebRequest req2 = new UnityWebRequest(updateURL);
 				req2.method = "HEAD";
 				req2.SendWebRequest();
 				yield return new WaitUntil(() => req2.isDone);
@@ -558,6 +557,10 @@ public class KolossusVersionManager : MonoBehaviour
 	{
 		// Stops any running check so two coroutines never write the same fields.
 		StopAllCoroutines();
+		if (basicMode == -2)
+		{
+			basicMode = -1;
+		}
 		checkDone = (dataDownloaded = false);
 		isConnected = true;
 		state = State.Connecting;
@@ -676,7 +679,10 @@ public class KolossusVersionManager : MonoBehaviour
 
 	public void UpdateTranslations()
 	{
-		SetStateWithOnlineData();
+		if (dataDownloaded)
+		{
+			SetStateWithOnlineData();
+		}
 	}
 
 	public void UpdateInternet()

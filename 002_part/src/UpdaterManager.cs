@@ -139,8 +139,9 @@ public class UpdaterManager : MonoBehaviour
             try
             {
                 foreach (var runningGame in Process.GetProcessesByName(proc))
-                    if (runningGame.MainModule.FileName.Replace("\\", "/") == exePath.Replace("\\", "/"))
-                        result = true;
+                    using (runningGame)
+                        if (runningGame.MainModule.FileName.Replace("\\", "/") == exePath.Replace("\\", "/"))
+                            result = true;
             }
             catch
             {
@@ -1612,6 +1613,7 @@ public class UpdaterManager : MonoBehaviour
                 if(returnFromPopup == -1)
                 {
                     Debug.LogError("Not enough space on the disk (required " + gameSize + ", available " + freeSpace + ")");
+                    try { if (!patchMode && Directory.Exists(gamePath + "_old")) Directory.Move(gamePath + "_old", gamePath); } catch (IOException e) { Debug.LogError(e.Message); }
                     errorCode = Localization.getPopup("notEnoughSpace");
                     state = State.Error;
                     yield break;
@@ -1670,7 +1672,7 @@ public class UpdaterManager : MonoBehaviour
                         Debug.LogError(filePath + " deletion error (patch removal request):\n" +
                             e.Message);
                     }
-                    while(parent.GetFiles().Length == 0 && parent.GetDirectories().Length == 0)
+                    while(parent.Exists && parent.GetFiles().Length == 0 && parent.GetDirectories().Length == 0)
                     {
                         DirectoryInfo workParent = parent;
                         parent = workParent.Parent;
@@ -1986,8 +1988,8 @@ public class UpdaterManager : MonoBehaviour
 
     public void StateDownloading()
     {
-        DownloadUpdate();
         state = State.Downloading;
+        DownloadUpdate();
     }
 
     public void StateDownloaded()
