@@ -86,8 +86,8 @@ public class KolossusVersionManager : MonoBehaviour
 	{
 		get
 		{
-			string text = "LINUX";
-			return "https://api.updates.example/public/kolossus?platform=" + text + "&game=Kolossus";
+			string platform = "LINUX";
+			return "https://api.updates.example/public/kolossus?platform=" + platform + "&game=Kolossus";
 		}
 	}
 
@@ -143,7 +143,7 @@ public class KolossusVersionManager : MonoBehaviour
 	{
 		get
 		{
-			return Mathf.Round((float)downloadSize * 10f / 1024f / 1024f) / 10f;
+			return Mathf.Round(downloadSize * 10f / 1024f / 1024f) / 10f;
 		}
 	}
 
@@ -159,16 +159,16 @@ public class KolossusVersionManager : MonoBehaviour
 			yield break;
 		}
 		downloadPercentage = 0f;
-		using UnityWebRequest modeycontrolReq = new UnityWebRequest(modeControl);
-		modeycontrolReq.downloadHandler = new DownloadHandlerBuffer();
-		modeycontrolReq.SendWebRequest();
-		while (!modeycontrolReq.isDone)
+		using UnityWebRequest modeControlReq = new UnityWebRequest(modeControl);
+		modeControlReq.downloadHandler = new DownloadHandlerBuffer();
+		modeControlReq.SendWebRequest();
+		while (!modeControlReq.isDone)
 		{
 			yield return null;
 		}
 		// Response code 0 means no response at all, so this is treated as offline rather than as a
 		// server error.
-		if (modeycontrolReq.responseCode == 0)
+		if (modeControlReq.responseCode == 0)
 		{
 			isConnected = false;
 			dataDownloaded = false;
@@ -178,31 +178,31 @@ public class KolossusVersionManager : MonoBehaviour
 			basicMode = -2;
 			yield break;
 		}
-		if (modeycontrolReq.isHttpError)
+		if (modeControlReq.isHttpError)
 		{
 			isConnected = false;
 			dataDownloaded = false;
-			errorCode = "HTTP " + modeycontrolReq.responseCode + "/" + (HttpStatusCode)modeycontrolReq.responseCode;
+			errorCode = "HTTP " + modeControlReq.responseCode + "/" + (HttpStatusCode)modeControlReq.responseCode;
 			Debug.LogWarning("Error on checking mode: " + errorCode);
 			state = State.Error;
 			checking = false;
 			basicMode = -2;
 			yield break;
 		}
-		if (modeycontrolReq.isNetworkError)
+		if (modeControlReq.isNetworkError)
 		{
 			isConnected = false;
 			dataDownloaded = false;
-			errorCode = modeycontrolReq.error;
+			errorCode = modeControlReq.error;
 			Debug.LogWarning("Error on checking mode: " + errorCode);
 			state = State.Error;
 			checking = false;
 			basicMode = -2;
 			yield break;
 		}
-		string text = modeycontrolReq.downloadHandler.text.Trim();
+		string mode = modeControlReq.downloadHandler.text.Trim();
 		// An empty or "0" body keeps the main server; anything else selects fallback mode.
-		if (text.Length >= 1 && text[0] != '0')
+		if (mode.Length >= 1 && mode[0] != '0')
 		{
 			basicMode = 1;
 			WindowManager.CallRefresh();
@@ -242,96 +242,90 @@ public class KolossusVersionManager : MonoBehaviour
 		}
 		else
 		{
-			string text2 = "LINUX";
-			JSONNode jSONNode = JSON.Parse(req.downloadHandler.text);
-			bool flag = false;
-			JSONNode jSONNode2 = null;
-			JSONNode jSONNode3 = null;
+			string platform = "LINUX";
+			JSONNode fileContent = JSON.Parse(req.downloadHandler.text);
+			bool invalidFile = false;
+			JSONNode gameData = null;
+			JSONNode platformData = null;
 			// Start from a very high sentinel so a missing platform entry can never look older
 			// than the running build.
 			onlineVersion = new Version(9999, 9999, 9999, 9999);
 			earliestSupportedVersion = new Version(9999, 9999, 9999, 9999);
 			// An empty array counts as invalid data, which only changes the log message before the
 			// fallback is used.
-			if (jSONNode.AsArray.Count == 0)
+			if (fileContent.AsArray.Count == 0)
 			{
-				flag = true;
+				invalidFile = true;
 			}
-			foreach (KeyValuePair<string, JSONNode> item in jSONNode.AsArray)
+			foreach (JSONNode gameInfo in fileContent.AsArray)
 			{
-				JSONNode value = item.Value;
 				// Malformed entries mark the data invalid but are skipped, so a later valid entry
 				// can still be used.
-				if (!value.HasKey("game") || !value.HasKey("access") || !value.HasKey("Versions"))
+				if (!gameInfo.HasKey("game") || !gameInfo.HasKey("access") || !gameInfo.HasKey("Versions"))
 				{
-					flag = true;
+					invalidFile = true;
 					continue;
 				}
-				if (value["Versions"].AsArray.Count == 0)
+				if (gameInfo["Versions"].AsArray.Count == 0)
 				{
-					flag = true;
+					invalidFile = true;
 					continue;
 				}
 				// Entries for other games or non-public access are skipped without marking the
 				// data invalid.
-				if (value["game"].Value != gameName || value["access"].Value != "PUBLIC")
+				if (gameInfo["game"].Value != gameName || gameInfo["access"].Value != "PUBLIC")
 				{
 					continue;
 				}
-				jSONNode2 = value;
+				gameData = gameInfo;
+				foreach (JSONNode versionInfo in gameInfo["Versions"].AsArray)
 				{
-					foreach (KeyValuePair<string, JSONNode> item2 in value["Versions"].AsArray)
+					if (!versionInfo.HasKey("platform") || !versionInfo.HasKey("curVerNum") || !versionInfo.HasKey("earSupVerNum") || !versionInfo.HasKey("unsupVer") || !versionInfo.HasKey("URL"))
 					{
-						JSONNode value2 = item2.Value;
-						if (!value2.HasKey("platform") || !value2.HasKey("curVerNum") || !value2.HasKey("earSupVerNum") || !value2.HasKey("unsupVer") || !value2.HasKey("URL"))
+						invalidFile = true;
+						continue;
+					}
+					if (versionInfo["platform"].Value != platform)
+					{
+						continue;
+					}
+					platformData = versionInfo;
+					onlineVersion = Version.CreateFromFullNumber(versionInfo["curVerNum"].Value.Trim());
+					earliestSupportedVersion = Version.CreateFromFullNumber(versionInfo["earSupVerNum"].Value.Trim());
+					unsupportedVersions.Clear();
+					verDis = false;
+					// Semicolon-separated list; a leading "!" marks a version whose update
+					// link must be withheld when it matches the running build.
+					foreach (string entry in versionInfo["unsupVer"].Value.Trim().Split(';'))
+					{
+						if (!string.IsNullOrWhiteSpace(entry))
 						{
-							flag = true;
-							continue;
-						}
-						if (value2["platform"].Value != text2)
-						{
-							continue;
-						}
-						jSONNode3 = value2;
-						onlineVersion = Version.CreateFromFullNumber(value2["curVerNum"].Value.Trim());
-						earliestSupportedVersion = Version.CreateFromFullNumber(value2["earSupVerNum"].Value.Trim());
-						unsupportedVersions.Clear();
-						verDis = false;
-						// Semicolon-separated list; a leading "!" marks a version whose update
-						// link must be withheld when it matches the running build.
-						string[] array = value2["unsupVer"].Value.Trim().Split(';');
-						foreach (string text3 in array)
-						{
-							if (!string.IsNullOrWhiteSpace(text3))
+							Version version = Version.CreateFromFullNumber(entry.StartsWith("!") ? entry.Substring(1) : entry);
+							if (!unsupportedVersions.Contains(version))
 							{
-								Version version = Version.CreateFromFullNumber(text3.StartsWith("!") ? text3.Substring(1) : text3);
-								if (!unsupportedVersions.Contains(version))
-								{
-									unsupportedVersions.Add(version);
-								}
-								if (version == currentVersion && text3.StartsWith("!"))
-								{
-									verDis = true;
-								}
+								unsupportedVersions.Add(version);
+							}
+							if (version == currentVersion && entry.StartsWith("!"))
+							{
+								verDis = true;
 							}
 						}
-						if (verDis)
-						{
-							updateURL = "";
-						}
-						else
-						{
-							updateURL = value2["URL"].Value.Trim();
-						}
 					}
-					continue;
+					if (verDis)
+					{
+						updateURL = "";
+					}
+					else
+					{
+						updateURL = versionInfo["URL"].Value.Trim();
+					}
 				}
 			}
 			// Either the game or its platform entry was not found, so the fallback sheet is tried
 			// instead of reporting an error.
-			if (jSONNode2 == null || jSONNode3 == null)
+			if (gameData == null || platformData == null)
 			{
-				if (flag)
+				if (invalidFile)
 				{
 					Debug.LogWarning("The Kolossus data downloaded from the main server is invalid. Using backup server");
 				}
@@ -345,23 +339,23 @@ public class KolossusVersionManager : MonoBehaviour
 			{
 				// "cl.fr" is treated like an empty URL: no size request is made and the size stays
 				// 0.
-				if (!string.IsNullOrEmpty(updateURL) && !(updateURL == "cl.fr"))
+				if (!string.IsNullOrEmpty(updateURL) && updateURL != "cl.fr")
 				{
-					using UnityWebRequest req2 = new UnityWebRequest(updateURL);
-					req2.method = "HEAD";
-					req2.SendWebRequest();
+					using UnityWebRequest sizeReq = new UnityWebRequest(updateURL);
+					sizeReq.method = "HEAD";
+					sizeReq.SendWebRequest();
 					// A HEAD request reads only the headers, giving the download size without
 					// fetching the file.
-					yield return new WaitUntil(() => req2.isDone);
-					if (req2.isHttpError)
+					yield return new WaitUntil(() => sizeReq.isDone);
+					if (sizeReq.isHttpError)
 					{
-						Debug.LogError(gameName + " size request error: HTTP " + req2.responseCode + "/" + (HttpStatusCode)req2.responseCode + " (on url: " + updateURL + ")");
+						Debug.LogError(gameName + " size request error: HTTP " + sizeReq.responseCode + "/" + (HttpStatusCode)sizeReq.responseCode + " (on url: " + updateURL + ")");
 						updateURL = "";
 						downloadSize = 0;
 					}
-					else if (req2.isNetworkError)
+					else if (sizeReq.isNetworkError)
 					{
-						Debug.LogError(gameName + " size request error: " + req2.error + " (on url: " + updateURL + ")");
+						Debug.LogError(gameName + " size request error: " + sizeReq.error + " (on url: " + updateURL + ")");
 						updateURL = "";
 						downloadSize = 0;
 					}
@@ -369,7 +363,7 @@ public class KolossusVersionManager : MonoBehaviour
 					{
 						// If Content-Length is missing or not a number, TryParse leaves
 						// downloadSize at 0.
-						int.TryParse(req2.GetResponseHeader("Content-Length"), out downloadSize);
+						int.TryParse(sizeReq.GetResponseHeader("Content-Length"), out downloadSize);
 					}
 				}
 				else
@@ -430,11 +424,11 @@ public class KolossusVersionManager : MonoBehaviour
 		}
 		else
 		{
-			string text = ".lin";
+			string platform = ".lin";
 			downloadPercentage = 100f;
-			CSVReader cSVReader = CSVReader.New(req.downloadHandler.text);
-			string name = "Kolossus";
-			if (!cSVReader.GetColumns().Contains(name))
+			CSVReader reader = CSVReader.New(req.downloadHandler.text);
+			string gameName = "Kolossus";
+			if (!reader.GetColumns().Contains(gameName))
 			{
 				errorCode = "Can't find correct data";
 				state = State.Error;
@@ -442,56 +436,55 @@ public class KolossusVersionManager : MonoBehaviour
 				downloadPercentage = 0f;
 				yield break;
 			}
-			onlineVersion = Version.CreateFromFullNumber(cSVReader.SafeParse("curVerNum" + text, name, "9999.9999.9999.9999").Trim().Trim(',')
+			onlineVersion = Version.CreateFromFullNumber(reader.SafeParse("curVerNum" + platform, gameName, "9999.9999.9999.9999").Trim().Trim(',')
 				.Replace(",", "."));
-			earliestSupportedVersion = Version.CreateFromFullNumber(cSVReader.SafeParse("earSupVerNum" + text, name, "9999.9999.9999.9999").Trim().Trim(',')
+			earliestSupportedVersion = Version.CreateFromFullNumber(reader.SafeParse("earSupVerNum" + platform, gameName, "9999.9999.9999.9999").Trim().Trim(',')
 				.Replace(",", "."));
 			unsupportedVersions.Clear();
 			verDis = false;
 			// If the cell is missing, the default is the running version, which would then count
 			// as unsupported.
-			string[] array = cSVReader.SafeParse("unsupVer" + text, name, currentVersion.fullNumber).Trim().Split(';');
-			foreach (string text2 in array)
+			foreach (string entry in reader.SafeParse("unsupVer" + platform, gameName, currentVersion.fullNumber).Trim().Split(';'))
 			{
-				if (!string.IsNullOrEmpty(text2))
+				if (!string.IsNullOrEmpty(entry))
 				{
-					Version version = Version.CreateFromFullNumber(text2.StartsWith("!") ? text2.Substring(1) : text2);
+					Version version = Version.CreateFromFullNumber(entry.StartsWith("!") ? entry.Substring(1) : entry);
 					if (!unsupportedVersions.Contains(version))
 					{
 						unsupportedVersions.Add(version);
 					}
-					if (version == currentVersion && text2.StartsWith("!"))
+					if (version == currentVersion && entry.StartsWith("!"))
 					{
 						verDis = true;
 					}
 				}
 			}
-			updateURL = cSVReader.SafeParse("URL" + text, name, "").Trim().Trim(',');
+			updateURL = reader.SafeParse("URL" + platform, gameName, "").Trim().Trim(',');
 			if (verDis)
 			{
 				updateURL = "";
 			}
-			if (!string.IsNullOrEmpty(updateURL) && !(updateURL == "cl.fr"))
+			if (!string.IsNullOrEmpty(updateURL) && updateURL != "cl.fr")
 			{
-				using UnityWebRequest req2 = new UnityWebRequest(updateURL);
-				req2.method = "HEAD";
-				req2.SendWebRequest();
-				yield return new WaitUntil(() => req2.isDone);
-				if (req2.isHttpError)
+				using UnityWebRequest sizeReq = new UnityWebRequest(updateURL);
+				sizeReq.method = "HEAD";
+				sizeReq.SendWebRequest();
+				yield return new WaitUntil(() => sizeReq.isDone);
+				if (sizeReq.isHttpError)
 				{
-					Debug.LogError(name + " size request error: HTTP " + req2.responseCode + "/" + (HttpStatusCode)req2.responseCode + " (on url: " + updateURL + ")");
+					Debug.LogError(gameName + " size request error: HTTP " + sizeReq.responseCode + "/" + (HttpStatusCode)sizeReq.responseCode + " (on url: " + updateURL + ")");
 					updateURL = "";
 					downloadSize = 0;
 				}
-				else if (req2.isNetworkError)
+				else if (sizeReq.isNetworkError)
 				{
-					Debug.LogError(name + " size request error: " + req2.error + " (on url: " + updateURL + ")");
+					Debug.LogError(gameName + " size request error: " + sizeReq.error + " (on url: " + updateURL + ")");
 					updateURL = "";
 					downloadSize = 0;
 				}
 				else
 				{
-					int.TryParse(req2.GetResponseHeader("Content-Length"), out downloadSize);
+					int.TryParse(sizeReq.GetResponseHeader("Content-Length"), out downloadSize);
 				}
 			}
 			else
@@ -502,7 +495,6 @@ public class KolossusVersionManager : MonoBehaviour
 			dataDownloaded = true;
 			checkDone = true;
 			SetStateWithOnlineData(true);
-			name = null;
 		}
 		// Runs on every exit path except the missing-column one, which already cleared checking.
 		checking = false;
@@ -561,7 +553,7 @@ public class KolossusVersionManager : MonoBehaviour
 		{
 			basicMode = -1;
 		}
-		checkDone = (dataDownloaded = false);
+		checkDone = dataDownloaded = false;
 		isConnected = true;
 		state = State.Connecting;
 		StartCoroutine(getOnlineVersionData());
@@ -623,15 +615,14 @@ public class KolossusVersionManager : MonoBehaviour
 		if (unsupportedVersions.Contains(currentVersion))
 		{
 			launcherDisabled = true;
-			UpdaterManager[] array = UnityEngine.Object.FindObjectsOfType<UpdaterManager>();
-			foreach (UpdaterManager updaterManager in array)
+			foreach (UpdaterManager manager in UnityEngine.Object.FindObjectsOfType<UpdaterManager>())
 			{
-				updaterManager.Initialize();
+				manager.Initialize();
 			}
 			state = State.Unsupported;
 			return;
 		}
-		else if (!(onlineVersion > currentVersion) || !(onlineVersion != new Version(0)))
+		else if (onlineVersion <= currentVersion || onlineVersion == new Version(0))
 		{
 			launcherDisabled = false;
 			state = State.Updated;
@@ -645,10 +636,9 @@ public class KolossusVersionManager : MonoBehaviour
 		else
 		{
 			launcherDisabled = true;
-			UpdaterManager[] array = UnityEngine.Object.FindObjectsOfType<UpdaterManager>();
-			foreach (UpdaterManager updaterManager2 in array)
+			foreach (UpdaterManager manager in UnityEngine.Object.FindObjectsOfType<UpdaterManager>())
 			{
-				updaterManager2.Initialize();
+				manager.Initialize();
 			}
 			state = State.Unsupported;
 		}

@@ -138,8 +138,7 @@ public class Localization : MonoBehaviour
 	{
 		// Broadcast to every object; receivers are optional so objects without a handler raise no
 		// error.
-		Transform[] array = Object.FindObjectsOfType<Transform>();
-		foreach (Transform transform in array)
+		foreach (Transform transform in Object.FindObjectsOfType<Transform>())
 		{
 			transform.SendMessage("UpdateTranslations", SendMessageOptions.DontRequireReceiver);
 		}

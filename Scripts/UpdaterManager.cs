@@ -228,9 +228,7 @@ public class UpdaterManager : MonoBehaviour
     {
         get
         {
-            string fullpath = "";
-            fullpath = gamePath + ".zip";
-            return fullpath;
+            return gamePath + ".zip";
         }
     }
     public const string fallbackVersionControl = "2AOtI906Toe393N-9Oy4UUtNhxJO4L328p0y9yQm7mqd";
@@ -446,7 +444,7 @@ public class UpdaterManager : MonoBehaviour
             if (DateTime.Now.Subtract(lastPlayingCheck).TotalSeconds > 5)
             {
                 lastPlayingCheck = DateTime.Now;
-                bool b = isPlaying;
+                _ = isPlaying;
             }
         }
         if (KolossusVersionManager.launcherDisabled)
@@ -1362,9 +1360,7 @@ public class UpdaterManager : MonoBehaviour
             downloadPercentage = www.downloadProgress * 100;
             if (size == 0)
             {
-                long r = 0;
-                long.TryParse(www.GetResponseHeader("Content-Length"), out r);
-                size = r;
+                long.TryParse(www.GetResponseHeader("Content-Length"), out size);
                 if (!patchMode)
                     downloadSize = size;
                 else
@@ -1378,9 +1374,7 @@ public class UpdaterManager : MonoBehaviour
         downloadPercentage = www.downloadProgress * 100;
         if (size == 0)
         {
-            long r = 0;
-            long.TryParse(www.GetResponseHeader("Content-Length"), out r);
-            size = r;
+            long.TryParse(www.GetResponseHeader("Content-Length"), out size);
             if (!patchMode)
                 downloadSize = size;
             else
@@ -1740,7 +1734,7 @@ public class UpdaterManager : MonoBehaviour
     {
         if (e.EventType == ZipProgressEventType.Extracting_BeforeExtractEntry)
         {
-            downloadPercentage_threadSafe = (int)(((float)e.EntriesExtracted / (float)e.EntriesTotal) * 100);
+            downloadPercentage_threadSafe = (int)((float)e.EntriesExtracted / e.EntriesTotal * 100);
         }
     }
 
