@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Networking (UnityWebRequest and its download handlers): real HTTP over HttpClient, file:// read from disk.
+// Stands in for UnityEngine.Networking (UnityWebRequest and its download handlers): real HTTP over HttpClient in the background, file:// read from disk before SendWebRequest returns.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -76,7 +76,8 @@ namespace UnityEngine.Networking
 
 		public object SendWebRequest()
 		{
-			running = System.Threading.Tasks.Task.Run(Run);
+			bool local = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase);
+			running = local ? Run() : System.Threading.Tasks.Task.Run(Run);
 			return new WaitUntil(() => done);
 		}
 
@@ -182,7 +183,7 @@ namespace UnityEngine.Networking
 			Stream sink = downloadHandler != null ? downloadHandler.Open() : null;
 			byte[] buffer = new byte[81920];
 			int count;
-			while ((count = await body.ReadAsync(buffer, 0, buffer.Length, cancel.Token)) > 0)
+			while ((count = body is FileStream ? body.Read(buffer, 0, buffer.Length) : await body.ReadAsync(buffer, 0, buffer.Length, cancel.Token)) > 0)
 			{
 				if (sink != null)
 				{
