@@ -16,6 +16,7 @@ namespace UnityEngine.Networking
 		public DownloadHandler downloadHandler;
 
 		private readonly string url;
+		private readonly bool local;
 		private readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		private System.Threading.Tasks.Task running;
 		private volatile bool done;
@@ -29,6 +30,7 @@ namespace UnityEngine.Networking
 		public UnityWebRequest(string url)
 		{
 			this.url = url;
+			local = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase);
 		}
 
 		public bool isDone
@@ -76,7 +78,6 @@ namespace UnityEngine.Networking
 
 		public object SendWebRequest()
 		{
-			bool local = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase);
 			running = local ? Run() : System.Threading.Tasks.Task.Run(Run);
 			return new WaitUntil(() => done);
 		}
@@ -112,7 +113,7 @@ namespace UnityEngine.Networking
 		{
 			try
 			{
-				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+				if (local)
 				{
 					string path = url.Substring("file://".Length);
 					if (!File.Exists(path))
@@ -183,7 +184,7 @@ namespace UnityEngine.Networking
 			Stream sink = downloadHandler != null ? downloadHandler.Open() : null;
 			byte[] buffer = new byte[81920];
 			int count;
-			while ((count = body is FileStream ? body.Read(buffer, 0, buffer.Length) : await body.ReadAsync(buffer, 0, buffer.Length, cancel.Token)) > 0)
+			while ((count = local ? body.Read(buffer, 0, buffer.Length) : await body.ReadAsync(buffer, 0, buffer.Length, cancel.Token)) > 0)
 			{
 				if (sink != null)
 				{
